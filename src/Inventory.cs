@@ -85,13 +85,17 @@ namespace Inventory
         /// <param name="item"></param>
         public void AddItem(IItem item)
         {
-            // A non-stackable item whose name already exists is not stored, yet
-            // OnItemAddedToInventory still runs and an add is still broadcast.
+            // A non-stackable item whose name already exists is not stored, so it is not called
+            // and no add is broadcast.
             if (_inventoryDict.ContainsKey(item.ItemName))
             {
                 if (item.StackAble)
                 {
                     _inventoryDict[item.ItemName].Add(item);
+                }
+                else
+                {
+                    return;
                 }
             }
             else
@@ -227,7 +231,7 @@ namespace Inventory
             {
                 // Matches by reference, so another instance with the same name is not removed.
                 itemToRemove =
-                    _inventoryDict[item.ItemName].DefaultIfEmpty(null).SingleOrDefault(x => x == item);
+                    _inventoryDict[item.ItemName].DefaultIfEmpty(null).FirstOrDefault(x => x == item);
             }
             if (itemToRemove != null)
             {

@@ -87,9 +87,11 @@ namespace Inventory.Tests
             var arrow = Add(new TestItem("Arrow", true));
             var secondArrow = Add(new TestItem("Arrow", true));
             var sword = Add(new TestItem("Sword"));
-            Add(new TestItem("Sword"));
+            var secondSword = Add(new TestItem("Sword"));
 
             Assert.Equal(new IItem[] { arrow, secondArrow, sword }, _inventory.Items);
+            Assert.Equal(0, secondSword.AddedCalls);
+            Assert.Equal(3, _changes.Count);
         }
 
         [Fact]
