@@ -47,9 +47,9 @@ namespace Inventory
                 {
                     _itemsChanged = false;
                     var allItems = new List<IItem>();
-                    foreach (var item in _inventoryDict)
+                    foreach (var itemEntry in _inventoryDict)
                     {
-                        allItems.AddRange(item.Value);
+                        allItems.AddRange(itemEntry.Value);
                     }
                     // OrderBy is lazy, but it runs over the copied allItems list, so later changes
                     // to the dictionary do not alter this snapshot.
